@@ -23,5 +23,6 @@ public class GalButton : MonoBehaviour
             return;
 
         tweenerOBJ.MenuGamePlayEffect(transform.gameObject, tweenerOBJ.PlaySeqScale, tweenerOBJ.PlaySeqFadeDuration);
+        tweenerOBJ.LevelCreateEffect();
     }
 }

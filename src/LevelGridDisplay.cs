@@ -3,7 +3,8 @@ using System.Collections.Generic;
 using System;
 
 /// <summary>
-/// Level-select grid state is kept in statics. DisplayGrid and Update do nothing.
+/// Level-select grid state is kept in statics. DisplayGrid fills the gallery and Update tells
+/// the buttons' Dragging which way the list moves.
 /// </summary>
 public class LevelGridDisplay : MonoBehaviour {
 
@@ -34,6 +35,7 @@ public class LevelGridDisplay : MonoBehaviour {
     public static float minSize;
     public static float gap;
     public static Vector3[] corners = new Vector3[4];
+    static float lastTableY;
 
     void Awake()
     {
@@ -45,7 +47,8 @@ public class LevelGridDisplay : MonoBehaviour {
     }
 
     /// <summary>
-    /// Table and pooledObjs must be assigned elsewhere first, or Clear and the foreach throw.
+    /// Table and pooledObjs must be assigned first (DisplayGrid does), or Clear and the foreach
+    /// throw.
     /// </summary>
     public static void ResetGrid()
     {
@@ -72,11 +75,30 @@ public class LevelGridDisplay : MonoBehaviour {
 
     void Update()
     {
-
+        float tableY = Table.transform.position.y;
+        dragState = tableY > lastTableY ? DragDirection.Up : tableY < lastTableY ? DragDirection.Down : DragDirection.None;
+        lastTableY = tableY;
     }
 
+    /// <summary>
+    /// Fills LevelButtonGrid with rows of four buttons, one cell apart from the mask's top down to
+    /// two rows past its bottom, so that Dragging has rows to wrap.
+    /// </summary>
     public static void DisplayGrid()
     {
+        Table = GameObject.Find("LevelButtonGrid");
+        pooledObjs = new List<GameObject>();
+        mask.GetComponent<RectTransform>().GetWorldCorners(corners);
+        Rect cell = LevelCreator_UGUI.levelButton.GetComponent<RectTransform>().rect;
+        int rows = (int)((corners[1].y - corners[0].y) / cell.height) + 2;
+        for (int i = 0; i < rows * 4; i++)
+        {
+            GameObject button = Instantiate(LevelCreator_UGUI.levelButton) as GameObject;
+            button.transform.SetParent(Table.transform, false);
+            button.transform.position = new Vector3(corners[0].x + cell.width * (i % 4 + 0.5f), corners[1].y - cell.height * (i / 4 + 0.5f), 0);
+        }
+        lastTableY = Table.transform.position.y;
+        ResetGrid();
     }
 
 }
