@@ -320,8 +320,13 @@ public partial class TweenerClass : MonoBehaviour
                 TutorialSequence.Append(hand.transform.DOLocalMove(Vector3.zero, handmoveDuration))
                 .Append(hand.transform.DOShakeScale(0.2f, 0.2f, 1, 0).SetDelay(1.0f).OnComplete(() => 
                 {
+                    // The tutorial is over: the launch is recorded, the hidden buttons come back
+                    // and the level is built as on a later launch.
                     PicZoomSequence.PlayBackwards();
-                    LevelCreator_UGUI.MakeAnswerGrid();
+                    IsFirstLaunch = false;
+                    HintGO.SetActive(true);
+                    FBGO.SetActive(true);
+                    LevelCreateEffect();
                 }));
 
             }));
