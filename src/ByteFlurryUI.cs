@@ -33,21 +33,26 @@ public class ByteFlurryUI : MonoBehaviour
 
     public void StartFlurryTimedEvent(string eventId)
     {
+        Flurry.LogEvent(eventId, null, true);
     }
 
     public void StartFlurryTimedEvent(string eventId, Dictionary<string, string> dict)
     {
+        Flurry.LogEvent(eventId, dict, true);
     }
 
     public void EndFlurryTimedEvent(string eventId)
     {
+        Flurry.EndTimedEvent(eventId);
     }
 
     public void StartFlurryEvent(string eventId)
     {
+        Flurry.LogEvent(eventId, null, false);
     }
 
     public void StartFlurryEvent(string eventId, Dictionary<string, string> dict)
     {
+        Flurry.LogEvent(eventId, dict, false);
     }
 }
