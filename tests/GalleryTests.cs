@@ -1,0 +1,42 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class GalleryTests : GameTest
+{
+    static string[] Numbers()
+    {
+        return GameObject.Find("LevelButtonGrid").transform.Cast<Transform>()
+            .Select(b => b.FindChild("LevelNo").GetComponent<Text>().text).ToArray();
+    }
+
+    [Fact]
+    public void GalleryShowsNumberedButtonsThatWrapWhenDragged()
+    {
+        Launch();
+        Do("tap Gallery", "wait 1");
+        string[] numbers = Numbers();
+        int n = numbers.Length;
+        Assert.Equal(Enumerable.Range(1, n).Select(i => i.ToString()), numbers);
+
+        Do("drag 100");
+        Transform list = GameObject.Find("LevelButtonGrid").transform;
+        Assert.Equal(new[] { n + 1, n + 2, n + 3, n + 4 }.Select(i => i.ToString()), Numbers().Take(4));
+        Assert.True(list.GetChild(0).position.y < list.GetChild(n - 1).position.y);
+
+        Do("drag -100");
+        Assert.Equal(new[] { "1", "2", "3", "4" }, Numbers().Take(4));
+        Assert.True(list.GetChild(0).position.y > list.GetChild(4).position.y);
+    }
+
+    [Fact]
+    public void ChosenLevelIsBuilt()
+    {
+        Launch();
+        Do("tap Gallery", "wait 1", "tap LevelButtonGrid/2", "wait 3");
+
+        Assert.Equal(Answer(3).Length, Slots().Count);
+        Assert.Equal("3", Label("LevelText"));
+    }
+}

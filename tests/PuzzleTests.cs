@@ -1,0 +1,73 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class PuzzleTests : GameTest
+{
+    [Fact]
+    public void TilesFillBoxesGoBackAndTheAnswerIsJudged()
+    {
+        Launch();
+        string answer = Answer(1);
+        int firstEmpty = Spelled().IndexOf('_');
+
+        TapTile(IsDecoy);
+        string placed = Spelled();
+        Assert.NotEqual('_', placed[firstEmpty]);
+
+        Do("tap TextGrid1/" + Slots()[firstEmpty].transform.GetSiblingIndex(), "wait 0.5");
+        Assert.Equal('_', Spelled()[firstEmpty]);
+
+        while (Spelled().Contains('_'))
+        {
+            TapTile(IsDecoy);
+        }
+        Assert.True(AnalyzeInitialize.wrong.activeSelf);
+        Assert.Contains("[sound] WrongAnswer", Printed);
+
+        foreach (GameObject wrong in Slots().Where((s, i) => s.name != answer[i].ToString()))
+        {
+            Do("tap TextGrid1/" + wrong.transform.GetSiblingIndex(), "wait 0.5");
+        }
+        Assert.False(AnalyzeInitialize.wrong.activeSelf);
+        Spell(answer);
+
+        Assert.Equal(2, PlayerPrefs.GetInt("QuestionNumber"));
+        Assert.Equal("2", Label("LevelText"));
+        Assert.Equal("2", LevelCreator_UGUI.LevelsCompleted);
+    }
+
+    static int UsableDecoys()
+    {
+        return Tiles().Count(t => IsDecoy(t) && t.GetComponent<Button>().interactable);
+    }
+
+    [Fact]
+    public void RemoveTakesAllDecoysButThreeThenTheRest()
+    {
+        Launch();
+
+        Do("tap RemoveLetter", "wait 0.5");
+        Assert.Equal(3, UsableDecoys());
+        Assert.Equal("450", Label("DiamondText"));
+
+        Do("tap RemoveLetter", "wait 0.5");
+        Assert.Equal(0, UsableDecoys());
+        Assert.False(Pressable("RemoveLetter"));
+        Assert.Equal("400", Label("DiamondText"));
+    }
+
+    [Fact]
+    public void EarlyLevelsStartWithFreeLetters()
+    {
+        PlayerPrefs.SetInt("QuestionNumber", 3);
+        Launch();
+
+        string answer = Answer(3);
+        string spelled = Spelled();
+        Assert.Equal(3, spelled.Count(c => c != '_'));
+        Assert.All(Enumerable.Range(0, answer.Length).Where(i => spelled[i] != '_'), i => Assert.Equal(answer[i], spelled[i]));
+        Assert.Equal("500", Label("DiamondText"));
+    }
+}
