@@ -29,11 +29,7 @@ namespace DG.Tweening
 
         public static T SetLoops<T>(this T t, int loops) where T : Tween
         {
-            if (t != null && !t.killed)
-            {
-                t.loops = loops < 0 ? -1 : (loops == 0 ? 1 : loops);
-            }
-            return t;
+            return t == null ? t : t.SetLoops(loops, t.loopType);
         }
 
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
@@ -46,13 +42,9 @@ namespace DG.Tweening
             return t;
         }
 
-        /// <summary>Kept, but this stand-in always moves linearly.</summary>
+        /// <summary>This stand-in always moves linearly, so the ease changes nothing.</summary>
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
-            if (t != null && !t.killed)
-            {
-                t.ease = ease;
-            }
             return t;
         }
 

@@ -27,7 +27,6 @@ namespace DG.Tweening
         internal float delayElapsed;
         internal int loops = 1;
         internal LoopType loopType = LoopType.Restart;
-        internal Ease ease = Ease.Linear;
         internal TweenCallback onStart;
         internal TweenCallback onComplete;
         internal TweenCallback onRewind;
