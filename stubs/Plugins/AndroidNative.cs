@@ -13,15 +13,12 @@ namespace UnionAssets.FLE
     /// </summary>
     public class CEvent
     {
-        public CEvent(string name, object dispatcher)
+        public CEvent(string name)
         {
             Name = name;
-            Dispatcher = dispatcher;
         }
 
         public string Name { get; private set; }
-
-        public object Dispatcher { get; private set; }
     }
 }
 
@@ -57,23 +54,17 @@ public enum GADBannerSize
 /// </summary>
 public class GoogleMobileAdBanner
 {
-    internal GoogleMobileAdBanner(TextAnchor anchor, GADBannerSize size)
+    internal GoogleMobileAdBanner()
     {
-        Anchor = anchor;
-        Size = size;
         ShowOnLoad = true;
     }
-
-    public TextAnchor Anchor { get; private set; }
-
-    public GADBannerSize Size { get; private set; }
 
     /// <summary>
     /// Whether the banner shows itself when its load completes.
     /// </summary>
     public bool ShowOnLoad { get; set; }
 
-    public bool IsLoaded { get; private set; }
+    internal bool IsLoaded { get; private set; }
 
     public bool IsVisible { get; private set; }
 
@@ -125,7 +116,7 @@ public class AndroidAdMobController : MonoBehaviour
     private bool interstitialLoading;
     private float interstitialReadyTime;
 
-    public bool IsInterstitialLoaded { get; private set; }
+    private bool IsInterstitialLoaded;
 
     public void Init(string bannersUnitId)
     {
@@ -157,7 +148,7 @@ public class AndroidAdMobController : MonoBehaviour
     /// </summary>
     public GoogleMobileAdBanner CreateAdBanner(TextAnchor anchor, GADBannerSize size)
     {
-        GoogleMobileAdBanner banner = new GoogleMobileAdBanner(anchor, size);
+        GoogleMobileAdBanner banner = new GoogleMobileAdBanner();
         if (!initialized || string.IsNullOrEmpty(bannersUnitId))
         {
             Console.WriteLine("[admob] banner will not load: Init was not called with a banner unit id");
@@ -209,7 +200,6 @@ public class AndroidAdMobController : MonoBehaviour
             interstitialLoading = false;
             IsInterstitialLoaded = true;
             Console.WriteLine("[admob] interstitial loaded");
-            Dispatch("on_interstitial_ad_loaded");
         }
 
         for (int i = 0; i < loadingBanners.Count; i++)
@@ -240,7 +230,7 @@ public class AndroidAdMobController : MonoBehaviour
         {
             return;
         }
-        CEvent e = new CEvent(eventName, this);
+        CEvent e = new CEvent(eventName);
         foreach (Action<CEvent> handler in handlers.ToArray())
         {
             handler(e);
@@ -255,22 +245,16 @@ public class AndroidAdMobController : MonoBehaviour
 
 public class ImmersiveMode : MonoBehaviour
 {
-    public bool IsEnabled { get; private set; }
-
     public void EnableImmersiveMode()
     {
-        IsEnabled = true;
         Console.WriteLine("[immersive] system bars hidden");
     }
 }
 
 public class SPFacebook : MonoBehaviour
 {
-    public bool IsInitialized { get; private set; }
-
     public void Init()
     {
-        IsInitialized = true;
         Console.WriteLine("[facebook] init");
     }
 }
@@ -349,7 +333,7 @@ public static class AndroidToast
 
     public static void ShowToastNotification(string text, int duration)
     {
-        Console.WriteLine("[toast] " + text);
+        ShowToastNotification(text);
     }
 }
 

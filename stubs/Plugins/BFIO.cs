@@ -43,10 +43,8 @@ public class UnityBFIO
     {
     }
 
-    /// <summary>
-    /// Whether an interstitial has arrived and was not yet dismissed.
-    /// </summary>
-    public bool IsAdReceived { get; private set; }
+    // An interstitial has arrived and was not yet dismissed.
+    private bool IsAdReceived;
 
     /// <summary>
     /// Returns the client, now answering the given listener. The ids are checked by requestAD.

@@ -18,7 +18,7 @@ public class PurchaseController
         }
     }
 
-    public bool IsConnected { get; private set; }
+    private bool IsConnected;
 
     public void Initialize()
     {

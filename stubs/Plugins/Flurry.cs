@@ -52,14 +52,6 @@ public class ByteFlurry
         }
     }
 
-    public static bool IsSessionOpen
-    {
-        get
-        {
-            return sessionOpen;
-        }
-    }
-
     public void StartSession()
     {
         if (string.IsNullOrEmpty(apiKey))

@@ -18,11 +18,8 @@ public class IOSNotificationController
         }
     }
 
-    public bool PermissionsRequested { get; private set; }
-
     public void RequestNotificationPermissions()
     {
-        PermissionsRequested = true;
         Console.WriteLine("[notification] permissions requested (iOS only; nothing shown on this device)");
     }
 }

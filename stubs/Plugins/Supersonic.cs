@@ -4,7 +4,7 @@ using System;
 
 public static class Supersonic
 {
-    public static bool IsInitialized { get; private set; }
+    private static bool IsInitialized;
 
     public static bool IsPaused { get; private set; }
 
