@@ -24,21 +24,13 @@ namespace DG.Tweening
     public enum Ease
     {
         Linear,
-        InSine,
-        OutSine,
-        InOutSine,
-        OutQuad,
-        InQuad,
-        InOutQuad,
-        OutBack
+        InOutSine
     }
 
     public enum RotateMode
     {
         Fast,
-        FastBeyond360,
-        WorldAxisAdd,
-        LocalAxisAdd
+        FastBeyond360
     }
 
     public enum LoopType

@@ -179,7 +179,7 @@ namespace DG.Tweening
         /// <summary>
         /// Turns localEulerAngles from their value at the start. FastBeyond360 turns by the whole
         /// difference to the given angles; Fast takes the shorter way round on each axis and ends
-        /// on the given angles; the AxisAdd modes add the given angles.
+        /// on the given angles.
         /// </summary>
         public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
@@ -195,11 +195,6 @@ namespace DG.Tweening
                         case RotateMode.FastBeyond360:
                             end = endValue;
                             change = endValue - start;
-                            break;
-                        case RotateMode.WorldAxisAdd:
-                        case RotateMode.LocalAxisAdd:
-                            end = start + endValue;
-                            change = endValue;
                             break;
                         default:
                             end = endValue;
