@@ -311,15 +311,7 @@ namespace DG.Tweening
         /// <summary>The value at progress s: exactly the start at 0 and the end at 1.</summary>
         static Vector3 Progress(Vector3 start, Vector3 end, float s)
         {
-            if (s == 0)
-            {
-                return start;
-            }
-            if (s == 1)
-            {
-                return end;
-            }
-            return start + (end - start) * s;
+            return new Vector3(Progress(start.x, end.x, s), Progress(start.y, end.y, s), Progress(start.z, end.z, s));
         }
 
         static float Progress(float start, float end, float s)
