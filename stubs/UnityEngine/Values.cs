@@ -219,7 +219,7 @@ namespace UnityEngine
 
     public static class Handheld
     {
-        public static bool activityIndicatorShown { get; private set; }
+        static bool activityIndicatorShown;
 
         public static void StartActivityIndicator()
         {
