@@ -219,16 +219,14 @@ namespace UnityEngine
 
     public static class Handheld
     {
-        static bool activityIndicatorShown;
-
         public static void StartActivityIndicator()
         {
-            activityIndicatorShown = true;
+            Console.WriteLine("[activity indicator] shown");
         }
 
         public static void StopActivityIndicator()
         {
-            activityIndicatorShown = false;
+            Console.WriteLine("[activity indicator] hidden");
         }
     }
 
