@@ -12,7 +12,6 @@ public class ButtonHandler : MonoBehaviour
     public Sprite HintsCloseSprite, settingIconBGSprite;
 
     TweenerClass tweenerOBJ;
-    bool isSettingsOpen;
 
     void Awake()
     {
@@ -37,10 +36,13 @@ public class ButtonHandler : MonoBehaviour
         HintHandler.revealLetter(true);
     }
 
+    /// <summary>
+    /// The panel is open while SettingsSequence stands at its end, whoever opened or closed it last.
+    /// </summary>
     public void Settings()
     {
         LevelCreator_UGUI.soundManager.PlaySound("Settings");
-        if (isSettingsOpen)
+        if (tweenerOBJ.SettingsSequence.IsComplete())
         {
             tweenerOBJ.SettingsSequence.PlayBackwards();
         }
@@ -48,7 +50,6 @@ public class ButtonHandler : MonoBehaviour
         {
             tweenerOBJ.SettingsEffect();
         }
-        isSettingsOpen = !isSettingsOpen;
     }
 
     public void ClosePicZoom()

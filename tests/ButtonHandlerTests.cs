@@ -56,5 +56,11 @@ public class ButtonHandlerTests : GameTest
         Do("tap Settings", "wait 2");
         Assert.Equal("SettingIcon", icon.sprite.name);
         Assert.False(GameObject.Find("SettingsBG").GetComponent<Animator>().GetBool("isSettings"));
+
+        // Play closes the open panel itself; after Home, one tap opens it again.
+        Do("tap Settings", "wait 2", "tap Play", "wait 2");
+        Assert.Equal("SettingIcon", icon.sprite.name);
+        Do("tap Home", "wait 2", "tap Settings", "wait 2");
+        Assert.Equal("HintsClose", icon.sprite.name);
     }
 }

@@ -137,6 +137,12 @@ namespace DG.Tweening
             return t != null && !t.killed;
         }
 
+        /// <summary>Reached its end going forward and still stands there.</summary>
+        public static bool IsComplete(this Tween t)
+        {
+            return t != null && !t.killed && t.started && !t.backwards && t.AtFullEnd;
+        }
+
         /// <summary>Active, not paused and not complete.</summary>
         public static bool IsPlaying(this Tween t)
         {
