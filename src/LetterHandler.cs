@@ -182,7 +182,24 @@ public class LetterHandler : MonoBehaviour {
         answerArray = AnalyzeInitialize.analAnswer.ToCharArray();
         ingameAnswerArray = AnalyzeInitialize.ingameAnswer.ToCharArray();
 
-        if (this.transform.GetChild(0).name == "OtherLetter" && answerArray[this.transform.GetSiblingIndex()] == ingameAnswerArray[this.transform.GetSiblingIndex()])
+        // A letter's answer position is its index among the boxes and letters of the text grids,
+        // as both answer strings count them; a letter in the pool has none.
+        List<GameObject> LetterinTextbox = new List<GameObject>();
+        for (int i = 1; i < 5; i++)
+        {
+            GameObject textgrid = GameObject.Find("TextGrid" + i.ToString());
+            if (textgrid.transform.childCount != 0)
+                for (int j = 0; j < textgrid.transform.childCount; j++)
+                {
+                    if (textgrid.transform.GetChild(j).tag == "TextBox" || textgrid.transform.GetChild(j).tag == "Letter")
+                    {
+                        LetterinTextbox.Add(textgrid.transform.GetChild(j).gameObject);
+                    }
+                }
+        }
+        int position = LetterinTextbox.IndexOf(gameObject);
+
+        if (this.transform.GetChild(0).name == "OtherLetter" && position != -1 && answerArray[position] == ingameAnswerArray[position])
         {
             this.transform.GetChild(0).name = "AnswerLetter";
             
@@ -201,24 +218,10 @@ public class LetterHandler : MonoBehaviour {
             {
                 // Otherwise take a marked letter at a wrong position in the grids; one is expected
                 // to exist, or the final line throws.
-                List<GameObject> LetterinTextbox = new List<GameObject>();
-                for (int i = 1; i < 5; i++)
-                {
-                    GameObject textgrid = GameObject.Find("TextGrid" + i.ToString());
-                    if (textgrid.transform.childCount != 0)
-                        for (int j = 0; j < textgrid.transform.childCount; j++)
-                        {
-                            if (textgrid.transform.GetChild(j).tag == "TextBox" || textgrid.transform.GetChild(j).tag == "Letter")
-                            {
-                                LetterinTextbox.Add(textgrid.transform.GetChild(j).gameObject);
-                            }
-                        }
-                }
-
                 for (int i = 0; i < LetterinTextbox.Count; i++)
                 {
                     GameObject letterInTextBox = LetterinTextbox[i].gameObject;
-                    if (letterInTextBox.name == this.transform.name && letterInTextBox.transform.GetChild(0).name == "AnswerLetter" && answerArray[letterInTextBox.transform.GetSiblingIndex()] != ingameAnswerArray[letterInTextBox.transform.GetSiblingIndex()])
+                    if (letterInTextBox.name == this.transform.name && letterInTextBox.transform.GetChild(0).name == "AnswerLetter" && answerArray[i] != ingameAnswerArray[i])
                     {
                         answerOBJToSwap = letterInTextBox;
                     }

@@ -70,4 +70,29 @@ public class PuzzleTests : GameTest
         Assert.All(Enumerable.Range(0, answer.Length).Where(i => spelled[i] != '_'), i => Assert.Equal(answer[i], spelled[i]));
         Assert.Equal("500", Label("DiamondText"));
     }
+
+    [Fact]
+    public void DecoyInItsRightBoxAfterTheSpaceTakesTheMark()
+    {
+        // HOT DOG starts with H, O and T placed; decoys are random, so relaunch until a D or an O
+        // is one.
+        PlayerPrefs.SetInt("QuestionNumber", 5);
+        Launch();
+        GameObject decoy;
+        while ((decoy = Tiles().FirstOrDefault(t => IsDecoy(t) && (t.name == "D" || t.name == "O"))) == null)
+        {
+            Restart();
+        }
+        if (decoy.name == "O")
+        {
+            TapTile(t => t.name == "D" && !IsDecoy(t));
+        }
+        GameObject marked = Tiles().First(t => t.name == decoy.name && !IsDecoy(t));
+        TapTile(t => t == decoy);
+
+        Assert.False(IsDecoy(decoy));
+        Assert.True(IsDecoy(marked));
+        Do("tap RemoveLetter", "wait 0.5");
+        Assert.Equal("HOTDOG".IndexOf(decoy.name, 3), Slots().IndexOf(decoy));
+    }
 }
