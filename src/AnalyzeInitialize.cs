@@ -30,7 +30,8 @@ public class AnalyzeInitialize : MonoBehaviour
         get
         {
             // Stored values below 1 are raised to 1, so QuestionNumber - 1 is never negative when
-            // indexing the questions array.
+            // indexing the questions array. Values past the last answer count as one past it: every
+            // answer solved.
             if (PlayerPrefs.HasKey("QuestionNumber"))
             {
                 questionNumber = PlayerPrefs.GetInt("QuestionNumber");
@@ -38,6 +39,10 @@ public class AnalyzeInitialize : MonoBehaviour
                 if (questionNumber < 1)
                 {
                     questionNumber = 1;
+                }
+                else if (questionNumber > LevelCreator_UGUI.questions.Length + 1)
+                {
+                    questionNumber = LevelCreator_UGUI.questions.Length + 1;
                 }
             }
             else

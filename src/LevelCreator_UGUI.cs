@@ -468,9 +468,13 @@ public class LevelCreator_UGUI : MonoBehaviour {
             answersFile = Resources.Load("MovieModeAnswers") as TextAsset;
         }
 
-        // QuestionNumber counts from 1: question 1 reads questions[0]. A value of 0 or one above
-        // the line count throws.
+        // QuestionNumber counts from 1: question 1 reads questions[0]. One above the line count
+        // means every answer is solved, and there is none to read.
         questions = answersFile.text.Split(lineSeparators, System.StringSplitOptions.RemoveEmptyEntries);
+        if (AnalyzeInitialize.QuestionNumber - 1 == questions.Length)
+        {
+            return;
+        }
         AnalyzeInitialize.ANSWER = questions[AnalyzeInitialize.QuestionNumber - 1];
         AnalyzeInitialize.analAnswer = string.Empty;
         // analAnswer is the answer with all spaces removed. For example, "NEW YORK" becomes

@@ -714,7 +714,11 @@ public partial class TweenerClass : MonoBehaviour
 
     public void LevelCreateEffect()
     {
+        // As on Play: past the last question there is no level to build.
+        if (AnalyzeInitialize.QuestionNumber - 1 != LevelCreator_UGUI.questions.Length)
+        {
             TextBoxGenerateEffect();
+        }
     }
 
     //Settings

@@ -39,4 +39,24 @@ public class GalleryTests : GameTest
         Assert.Equal(Answer(3).Length, Slots().Count);
         Assert.Equal("3", Label("LevelText"));
     }
+
+    [Fact]
+    public void WithEveryAnswerSolvedTheGameStillLaunchesAndLevelsCanBeChosen()
+    {
+        PlayerPrefs.SetInt("QuestionNumber", 40);
+        Launch();
+
+        Assert.Equal("1", Numbers()[0]);
+        Assert.Equal("500", Label("DiamondText"));
+        Assert.Equal("31", Label("LevelText"));
+        Assert.Empty(Slots());
+        Assert.False(AnalyzeInitialize.wrong.activeSelf);
+
+        Do("tap Play", "wait 1");
+        Assert.Equal(1, Scale("LastLevelNotification"));
+
+        Do("wait 3", "tap Home", "wait 1", "tap Gallery", "wait 1", "tap LevelButtonGrid/1", "wait 3");
+        Assert.Equal(4, Slots().Count);
+        Assert.Equal("EFIR", string.Concat(Slots().Concat(Tiles()).Where(t => t.tag == "Letter" && !IsDecoy(t)).Select(t => t.name).OrderBy(c => c)));
+    }
 }
