@@ -532,7 +532,7 @@ public class LevelCreator_UGUI : MonoBehaviour {
                     // The next word stays on the current row only if the space plus the word fit
                     // within maxBoxesinRow (9). For example, with 5 boxes used, a word of up to 3
                     // letters fits, since 9 - 5 - 1 = 3. A longer word starts the next row without
-                    // a leading space. The box counter is not reset for the new row.
+                    // a leading space, and the box counter starts again for that row.
                     if (wordsInQuestion[i].Length <= (maxBoxesinRow - textBoxesinRow - 1))
                     {
                         if (textBoxesinRow < maxBoxesinRow)
@@ -549,6 +549,7 @@ public class LevelCreator_UGUI : MonoBehaviour {
                     else
                     {
                         textGridRow += 1;
+                        textBoxesinRow = 0;
                         for (int k = 0; k < wordsInQuestion[i].Length; k++)
                         {
                             GenerateTextBoxes(GameObject.Find("TextGrid" + textGridRow.ToString()));

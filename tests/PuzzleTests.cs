@@ -38,6 +38,17 @@ public class PuzzleTests : GameTest
         Assert.Equal("2", LevelCreator_UGUI.LevelsCompleted);
     }
 
+    [Fact]
+    public void AWordThatStartsARowLeavesRoomForTheNext()
+    {
+        // JACK IN THE BOX: THE does not fit beside JACK IN, so it starts row 2, and BOX follows it.
+        PlayerPrefs.SetInt("QuestionNumber", 13);
+        Launch();
+
+        Assert.Equal(7, GameObject.Find("TextGrid2").transform.childCount);
+        Assert.Equal(0, GameObject.Find("TextGrid3").transform.childCount);
+    }
+
     static int UsableDecoys()
     {
         return Tiles().Count(t => IsDecoy(t) && t.GetComponent<Button>().interactable);
