@@ -92,8 +92,17 @@ public class SevenDayProgramme : MonoBehaviour
 	{
 
 		DateTime currentDate=DateTime.Now.Date;
-		// Days since the streak began. For example, start on the 1st: the 8th gives 7 and still
-		// runs, but the 9th gives 8 and nothing below runs, not even scheduling.
+		// A streak runs seven days, ClaimDay1 to ClaimDay7. From its eighth day on, or after two or
+		// more days away, a new streak begins today, and none of its days is claimed yet.
+		if(currentDate.Subtract(FirstOfSeven).Days>6 || currentDate.Subtract(LastPlayedDate).Days>1)
+		{
+			FirstOfSeven=currentDate;
+			for(int day=1;day<=7;day++)
+			{
+				PlayerPrefs.DeleteKey("ClaimDay"+day);
+			}
+		}
+		// Days since the streak began, 0 to 6 by now, so this always runs.
 		if(currentDate.Subtract(FirstOfSeven).Days<8)
 		{
 			// Consecutive day. The button number is the days since start plus one, so start on the

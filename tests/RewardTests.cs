@@ -36,18 +36,31 @@ public class RewardTests : GameTest
     }
 
     [Fact]
-    public void TwoDaysAwayStartsAgainAtDayOneUnlessClaimed()
+    public void TwoDaysAwayStartsANewStreakWithDayOneClaimableAgain()
     {
         LastPlayed(3, 3);
+        PlayerPrefs.SetInt("ClaimDay1", 0);
         Launch();
         Assert.True(Pressable("ClaimDay1"));
 
-        Application.Quit();
-        LastPlayed(3, 3);
-        PlayerPrefs.SetInt("ClaimDay1", 0);
-        GameScene.Load();
-        Player.Wait(1);
+        Do("tap ClaimDay1");
+        Restart();
         Assert.False(Pressable("ClaimDay1"));
+    }
+
+    [Fact]
+    public void AWeekAfterTheStreakBeganANewOneStarts()
+    {
+        LastPlayed(1, 7);
+        for (int day = 1; day <= 7; day++)
+        {
+            PlayerPrefs.SetInt("ClaimDay" + day, 0);
+        }
+        Launch();
+
+        Assert.True(Pressable("ClaimDay1"));
+        Assert.False(Pressable("ClaimDay2"));
+        Assert.Contains("[notification] in 86400s", Printed);
     }
 
     [Fact]

@@ -55,6 +55,11 @@ namespace UnityEngine
         static void Set(string key, object value)
         {
             Values[key] = value;
+            Save();
+        }
+
+        static void Save()
+        {
             var text = new StringBuilder();
             foreach (var pair in values)
             {
@@ -103,6 +108,14 @@ namespace UnityEngine
         public static void SetString(string key, string value)
         {
             Set(key, value);
+        }
+
+        public static void DeleteKey(string key)
+        {
+            if (Values.Remove(key))
+            {
+                Save();
+            }
         }
 
         public static void DeleteAll()
