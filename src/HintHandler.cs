@@ -303,7 +303,7 @@ public class HintHandler : MonoBehaviour {
 
             for (int i = 0; i < threshold; i++)
             {
-                int randomLetterNumber = Random.Range(0, OtherLetters.Count - 1);
+                int randomLetterNumber = Random.Range(0, OtherLetters.Count);
                 GameObject letterToRemove = OtherLetters[randomLetterNumber].gameObject;
 
                 letterToRemove.GetComponent<Image>().color = LevelCreator_UGUI.transparentColor;

@@ -63,7 +63,7 @@ public class LetterHandler : MonoBehaviour {
         if (onlyTextBoxes.Count != 0 || inWord || IsOverridden)
         {
             Debug.Log (onlyTextBoxes.Count != 0 || inWord || IsOverridden);
-            LetterSelectSequence = DOTween.Sequence().SetAutoKill(false).SetRecyclable(true);
+            LetterSelectSequence = DOTween.Sequence().SetAutoKill(true).SetRecyclable(true);
             // The move happens at the midpoint, while the letter is scaled to zero. Completion
             // then re-analyzes and restores colors. While numberOfLettersToReveal is above 1, it
             // reveals the next letter without charging.
