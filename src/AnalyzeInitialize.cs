@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using TranslateColor;
 using DG.Tweening;
 
 /// <summary>
