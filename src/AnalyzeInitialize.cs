@@ -130,7 +130,7 @@ public class AnalyzeInitialize : MonoBehaviour
             for (int i = 0; i < previousLevels.Length; i++)
             {
                 // Tokens that fail to parse give 0, which never matches a level of 1 or more.
-                int.TryParse(previousLevels[i].ToString(), out lvl);
+                int.TryParse(previousLevels[i], out lvl);
 
                 if (lvl == QuestionNumber)
                 {

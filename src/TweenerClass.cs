@@ -256,8 +256,7 @@ public partial class TweenerClass : MonoBehaviour
     //Tweens
     public Tween FBHintTween(GameObject toTween, Vector3 punchFactor, float duration, int vibrato, float elasticity)
     {
-        Tween toReturn = toTween.transform.DOPunchScale(punchFactor, duration, vibrato, elasticity);
-        return toReturn;
+        return toTween.transform.DOPunchScale(punchFactor, duration, vibrato, elasticity);
     }
 
     public Tween ButtonScale(GameObject buttonToTween, Vector3 FadeScale, float buttonFadeDuration)
