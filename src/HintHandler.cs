@@ -92,11 +92,11 @@ public class HintHandler : MonoBehaviour {
 
                     // Prefer a correct, still-usable letter in the pool; only if none is found,
                     // take one misplaced in the text grids.
-                    for(int tapped=0;tapped<inGameLetter.transform.childCount;tapped++)
+                    for(int poolIndex=0;poolIndex<inGameLetter.transform.childCount;poolIndex++)
                     {
-                        if (inGameLetter.transform.GetChild(tapped).name == letterToReveal && inGameLetter.transform.GetChild(tapped).GetComponent<Button>().interactable == true && inGameLetter.transform.GetChild(tapped).GetChild(0).name== "AnswerLetter")
+                        if (inGameLetter.transform.GetChild(poolIndex).name == letterToReveal && inGameLetter.transform.GetChild(poolIndex).GetComponent<Button>().interactable == true && inGameLetter.transform.GetChild(poolIndex).GetChild(0).name== "AnswerLetter")
                         {
-                            letterOBJToHint = inGameLetter.transform.GetChild(tapped).gameObject;
+                            letterOBJToHint = inGameLetter.transform.GetChild(poolIndex).gameObject;
                             break;
                         }
                         else

@@ -416,9 +416,9 @@ public class LevelCreator_UGUI : MonoBehaviour {
 
         for (int i = 0; i < LetterBGGrid.transform.childCount; i++)
         {
-            GameObject j = LetterBGGrid.transform.GetChild(i).gameObject;
-            j.name = j.tag;
-            j.tag = "ToPool";
+            GameObject g = LetterBGGrid.transform.GetChild(i).gameObject;
+            g.name = g.tag;
+            g.tag = "ToPool";
         }
         LetterBGGrid.transform.DetachChildren();
 
@@ -650,10 +650,11 @@ public class LevelCreator_UGUI : MonoBehaviour {
                 letterObject.transform.localScale = Vector3.zero;
             }
         }
-        // q is the number of tiles taken by the answer. The rest of the TotalLettersinGame slots
-        // are filled with random decoys. If q is larger than that total, no decoys are added.
-        int q = inGameLetter.transform.childCount;
-        for (int i = 0; i < (TotalLettersinGame - q); i++)
+        // answerLetterCount is the number of tiles taken by the answer. The rest of the
+        // TotalLettersinGame slots are filled with random decoys. If answerLetterCount is larger
+        // than that total, no decoys are added.
+        int answerLetterCount = inGameLetter.transform.childCount;
+        for (int i = 0; i < (TotalLettersinGame - answerLetterCount); i++)
         {
             GameObject letterObject = null;
             // Only the last of the 2 to 5 random picks is kept. A pick can land on a tile that is
@@ -676,11 +677,11 @@ public class LevelCreator_UGUI : MonoBehaviour {
             letterObject.transform.SetParent(inGameLetter.transform, false);
 
         }
-        // Only the first q children are moved, 5 to 9 times, each to a random index below
-        // TotalLettersinGame. That index must not go past the child count.
+        // Only the first answerLetterCount children are moved, 5 to 9 times, each to a random
+        // index below TotalLettersinGame. That index must not go past the child count.
         for (int z = 0; z < Random.Range(5, 10); z++)
         {
-            for (int i = 0; i < q; i++)
+            for (int i = 0; i < answerLetterCount; i++)
             {
                 int siblingIndex = Random.Range(0, TotalLettersinGame);
                 inGameLetter.transform.GetChild(i).SetSiblingIndex(siblingIndex);

@@ -546,27 +546,27 @@ public partial class TweenerClass : MonoBehaviour
                                     if (TextBoxGenerateSequence.IsActive())
                                         TextBoxGenerateSequence.Kill(false);
                                     TextBoxGenerateSequence = DOTween.Sequence().SetAutoKill(true);
-                                    for (int grid12 = 1; grid12 < 5; grid12++)
+                                    for (int newGrid = 1; newGrid < 5; newGrid++)
                                     {
-                                        GameObject TextGridChild12 = GameObject.Find("TextGrid" + grid12);
-                                        for (int a12 = 0; a12 < TextGridChild12.transform.childCount; a12++)
+                                        GameObject NewTextGridChild = GameObject.Find("TextGrid" + newGrid);
+                                        for (int b = 0; b < NewTextGridChild.transform.childCount; b++)
                                         {
-                                            if (TextGridChild12.transform.GetChild(a12).tag == "TextBox")
+                                            if (NewTextGridChild.transform.GetChild(b).tag == "TextBox")
                                             {
                                                 TextBoxGenerateSequence.Insert
-                                                    (delay, TextGridChild12.transform.GetChild(a12)
+                                                    (delay, NewTextGridChild.transform.GetChild(b)
                                                     .DOScale(Vector3.one, TextGenerateDuration / 2)
                                                     .OnStart(() =>
                                                     {
                                                         LevelCreator_UGUI.soundManager.PlaySound("LetterInst");
                                                     }));
-                                                TextGridChild12.transform.GetChild(a12).GetComponent<Image>().color = LevelCreator_UGUI.OpaqueColor;
+                                                NewTextGridChild.transform.GetChild(b).GetComponent<Image>().color = LevelCreator_UGUI.OpaqueColor;
                                                 
                                                 delay += letterDelay;
                                             }
                                             else
                                             {
-                                                TextGridChild12.transform.GetChild(a12).GetComponent<Image>().color = LevelCreator_UGUI.transparentColor;
+                                                NewTextGridChild.transform.GetChild(b).GetComponent<Image>().color = LevelCreator_UGUI.transparentColor;
                                             }
                                         }
                                     }
